@@ -56,6 +56,11 @@ namespace MyNamespace
             WriteLn(MultiID.outS, null, message);
         }
 
+        public static void WriteLn(RichTextBox outB)
+        {
+            Write(outB, null, MultiID.nL);
+        }
+
         public static void WriteLn(RichTextBox outB, StreamWriter outF)
         {
             Write(outB, outF, MultiID.nL);
