@@ -705,6 +705,7 @@ namespace MyNamespace {
 		public void Config() {
 			if ( Common.configUp ) {
 				// toggle the window off
+				Common.configUp = false;
 				Dispose(true);
 				return;
 			}
@@ -851,8 +852,8 @@ namespace MyNamespace {
 			openFileDialogConfig.Title			=	Global.title + " - Select a file";
 			if (openFileDialogConfig.ShowDialog() == DialogResult.OK) {
 				directory=openFileDialogConfig.FileName.ToString();
-				// Splits the full path at the last backslash into folder and file name.
-				int slashSlot=directory.LastIndexOf("\\");
+				// Splits the full path at the last path separator into folder and file name.
+				int slashSlot=directory.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				Common.selectPath=directory.Substring(0,slashSlot);
 				Common.selectFile=directory.Substring(slashSlot+1);
 				System.IO.Directory.SetCurrentDirectory(Common.selectPath);

@@ -10,9 +10,16 @@ namespace MyNamespace
 	private RichTextBox richTextOut;
 	private RichTextBox richTextIn;
 	private Button buttonLog;
+	private Button buttonHistory;
+	private Button buttonConfig;
 
 	private System.ComponentModel.IContainer components = null;
 	private StartupForm startup;
+	private ConfigForm configForm;
+	private HistoryForm histForm;
+	private Size histSize = new Size(400, 300);
+	private static HelpForm helpForm;
+	private static Size helpSize = new Size(720, 520);
 
 
 	public RunForm()
@@ -38,6 +45,8 @@ namespace MyNamespace
 		this.richTextOut = new System.Windows.Forms.RichTextBox();
 		this.richTextIn = new System.Windows.Forms.RichTextBox();
 		this.buttonLog = new System.Windows.Forms.Button();
+		this.buttonHistory = new System.Windows.Forms.Button();
+		this.buttonConfig = new System.Windows.Forms.Button();
 		this.SuspendLayout();
 		// 
 		// richTextOut
@@ -72,17 +81,41 @@ namespace MyNamespace
 		this.buttonLog.Text = "Log Off";
 		this.buttonLog.Click += new System.EventHandler(this.buttonLog_Click);
 		// 
+		// buttonHistory
+		// 
+		this.buttonHistory.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+		this.buttonHistory.Location = new System.Drawing.Point(560, 424);
+		this.buttonHistory.Name = "buttonHistory";
+		this.buttonHistory.Size = new System.Drawing.Size(72, 24);
+		this.buttonHistory.TabIndex = 3;
+		this.buttonHistory.Text = "History";
+		this.buttonHistory.Click += new System.EventHandler(this.buttonHistory_Click);
+		// 
+		// buttonConfig
+		// 
+		this.buttonConfig.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+		this.buttonConfig.Location = new System.Drawing.Point(560, 452);
+		this.buttonConfig.Name = "buttonConfig";
+		this.buttonConfig.Size = new System.Drawing.Size(72, 24);
+		this.buttonConfig.TabIndex = 4;
+		this.buttonConfig.Text = "Config";
+		this.buttonConfig.Click += new System.EventHandler(this.buttonConfig_Click);
+		// 
 		// RunForm
 		// 
 		this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 		this.ClientSize = new System.Drawing.Size(640, 480);
+		this.Controls.Add(this.buttonConfig);
+		this.Controls.Add(this.buttonHistory);
 		this.Controls.Add(this.buttonLog);
 		this.Controls.Add(this.richTextIn);
 		this.Controls.Add(this.richTextOut);
+		this.KeyPreview = true;
 		this.Name = "RunForm";
 		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 		this.Text = "<App.Title> - Run";
 		this.Closed += new System.EventHandler(this.RunForm_Closed);
+		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.RunForm_KeyDown);
 		this.ResumeLayout(false);
 
 		} // InitializeComponent
@@ -152,6 +185,11 @@ namespace MyNamespace
 			}
 		}
 
+		private void RunForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+		if (e.KeyCode == Keys.F1) HelpForm();
+		}
+
 		private void buttonLog_Click(object sender, System.EventArgs e)
 		{
 		Common.ToggleLogg();
@@ -201,24 +239,72 @@ namespace MyNamespace
 		Width = n;
 		}
 
+		/// <summary>
+		/// The size is kept for the next window and given at once to one that is up. A new window
+		/// gets it once shown, after the form has scaled itself to its font.
+		/// </summary>
+		private static void SizeWindow(Form window, Size size)
+		{
+		if (window != null && !window.IsDisposed) window.Size = size;
+		}
+
 		public void SetHelpHeight(int n)
 		{
+		helpSize.Height = n;
+		SizeWindow(helpForm, helpSize);
 		}
 
 		public void SetHelpWidth(int n)
 		{
+		helpSize.Width = n;
+		SizeWindow(helpForm, helpSize);
 		}
 
 		public void SetHistHeight(int n)
 		{
+		histSize.Height = n;
+		SizeWindow(histForm, histSize);
 		}
 
 		public void SetHistWidth(int n)
 		{
+		histSize.Width = n;
+		SizeWindow(histForm, histSize);
 		}
 
 		public static void HelpForm()
 		{
+		if (helpForm == null || helpForm.IsDisposed)
+			{
+			helpForm = new MyNamespace.HelpForm();
+			helpForm.Show();
+			SizeWindow(helpForm, helpSize);
+			}
+		helpForm.Activate();
+		}
+
+		/// <summary>
+		/// A window that is up is closed first, so the list always shows the history as it is now.
+		/// </summary>
+		private void buttonHistory_Click(object sender, System.EventArgs e)
+		{
+		if (Common.historyUp) histForm.Close();
+		histForm = new HistoryForm();
+		histForm.Show(this);
+		SizeWindow(histForm, histSize);
+		}
+
+		/// <summary>
+		/// Config closes the window instead when it is already up.
+		/// </summary>
+		private void buttonConfig_Click(object sender, System.EventArgs e)
+		{
+		if (!Common.configUp)
+			{
+			configForm = new ConfigForm();
+			configForm.Show();
+			}
+		configForm.Config();
 		}
 
 		/// <summary>

@@ -273,6 +273,81 @@ namespace MyNamespace
       Assert.Equal(new[] { "]", "SETC(2)" }, Common.comHL.Skip(1));
     }
 
+    static T Window<T>() where T : Form
+    {
+      return Application.OpenForms.OfType<T>().Single();
+    }
+
+    static void Click(Form f, string button)
+    {
+      ((Button)f.Controls[button]).PerformClick();
+    }
+
+    [Fact]
+    public void HelpOpensFromItsCommandsAndF1AndFollowsItsSize()
+    {
+      Type("HELP");
+      Form help = Window<HelpForm>();
+      Assert.Contains("ENCODE", help.Controls["richTextHelp"].Text);
+      Type("HELPH(300)", "HELPW(400)");
+      Assert.Equal(new System.Drawing.Size(400, 300), help.Size);
+      help.Close();
+      Press(run, Keys.F1);
+      Type("?", "HE");
+      Assert.Equal(new System.Drawing.Size(400, 300), Window<HelpForm>().Size);
+      Window<HelpForm>().Close();
+    }
+
+    [Fact]
+    public void HistoryWindowListsTheHistoryAndFillsTheInputBox()
+    {
+      Type("WRITELN(\"one\")", "WRITELN(\"two\")", "HISTH(200)");
+      Click(run, "buttonHistory");
+      Form hist = Window<HistoryForm>();
+      ListBox list = (ListBox)hist.Controls["listBoxHist"];
+      Assert.Equal(">1: WRITELN(\"one\")", list.Items[0]);
+      Assert.Equal(3, list.Items.Count);
+      Assert.Equal(200, hist.Height);
+      Assert.True(Common.historyUp);
+      list.SelectedIndex = 1;
+      Assert.Equal("WRITELN(\"two\")", Common.inS.Text);
+      hist.Close();
+      Assert.False(Common.historyUp);
+    }
+
+    static void Enter(Form f, string box, string button, string st)
+    {
+      f.Controls[box].Text = st;
+      Click(f, button);
+    }
+
+    [Fact]
+    public void ConfigWindowButtonsDoTheirJobsAndASecondPressClosesIt()
+    {
+      byte[] clear = System.Text.Encoding.ASCII.GetBytes("config window text");
+      File.WriteAllBytes(Home("clear17.txt"), clear);
+      Click(run, "buttonConfig");
+      Form config = Window<ConfigForm>();
+      Enter(config, "textBoxKeyIn", "buttonKeyIn", "window key");
+      Assert.Equal("WINDOW/KEY", Cryp.keyStd);
+      Enter(config, "textBoxFileC", "buttonFileC", "clear17.txt");
+      Enter(config, "textBoxFileE", "buttonFileE", "clear17.enc");
+      Enter(config, "textBoxFileD", "buttonFileD", "back17.txt");
+      Click(config, "buttonInitC");
+      Click(config, "buttonEncode");
+      Click(config, "buttonDecode");
+      Assert.Equal(clear.Length + 18, new FileInfo(Home("clear17.enc")).Length);
+      Assert.Equal(clear, File.ReadAllBytes(Home("back17.txt")));
+      Click(config, "buttonDiagOn");
+      Assert.Equal("Time", config.Controls["buttonDiagOn"].Text);
+      Click(run, "buttonConfig");
+      Assert.True(config.IsDisposed);
+      Click(run, "buttonConfig");
+      Assert.True(Common.configUp);
+      Click(Window<ConfigForm>(), "buttonExit");
+      Assert.False(Common.configUp);
+    }
+
     [Fact]
     public void ClosingTheRunWindowEndsTheProgram()
     {
