@@ -141,10 +141,22 @@ namespace MyNamespace
 		Common.running = false;
 		SetLogCaption();
 		FocusBothUs();
+
+		if (!Global.parmsDone)
+			{
+			// The command line runs once, as typed; a lone .CFC name, without the blanks and
+			// quotes that Main adds, runs that file.
+			Global.parmsDone = true;
+			string st = Global.command.Trim();
+			string fName = st.Trim(new char[] {'"'});
+			if (Calc.GetFName(ref fName)) st = fName;
+			RunCommand(st);
+			}
 		} // Run
 
 		/// <summary>
-		/// Runs one command as typed: it goes into the history, then through RunCalc.
+		/// Runs one command as typed: it goes into the history, then through RunCalc. Then Q
+		/// closes this window and shows the startup window again, and EXIT ends the program.
 		/// </summary>
 		private void RunCommand(string st)
 		{
@@ -153,7 +165,18 @@ namespace MyNamespace
 		Common.RunCalc(st);
 		Common.running = false;
 		richTextIn.Clear();
-		FocusBothUs();
+		if (Common.tQuitReq)
+			{
+			// Closing this window while runFormUp is still set ends the program.
+			if (!Common.tExitFlag)
+				{
+				Global.runFormUp = false;
+				startup.Show();
+				}
+			Common.tQuitReq = Common.tExitFlag = false;
+			Close();
+			}
+		else FocusBothUs();
 		}
 
 		/// <summary>
@@ -188,6 +211,8 @@ namespace MyNamespace
 		private void RunForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 		if (e.KeyCode == Keys.F1) HelpForm();
+		// MultiID.MuInterrupt sees the flag and asks whether to abort.
+		if (e.KeyCode == Keys.Escape && Common.running) MultiID.abortCalc = true;
 		}
 
 		private void buttonLog_Click(object sender, System.EventArgs e)

@@ -349,6 +349,33 @@ namespace MyNamespace
     }
 
     [Fact]
+    public void QShowsTheStartupWindowAgainAndExitEndsTheProgram()
+    {
+      Type("Q");
+      Assert.True(run.IsDisposed);
+      Assert.False(Global.runFormUp);
+      Assert.True(startup.Visible);
+      Click(startup, "buttonRun");
+      run = Global.objRunForm;
+      Assert.True(Global.runFormUp);
+      Type("EXIT");
+      Assert.True(run.IsDisposed);
+      Assert.True(startup.IsDisposed);
+    }
+
+    [Fact]
+    public void EscapeRaisesTheInterruptOnlyWhileACommandRuns()
+    {
+      Press(run, Keys.Escape);
+      Assert.False(MultiID.abortCalc);
+      Common.running = true;
+      Press(run, Keys.Escape);
+      Common.running = false;
+      Assert.True(MultiID.abortCalc);
+      MultiID.abortCalc = false;
+    }
+
+    [Fact]
     public void ClosingTheRunWindowEndsTheProgram()
     {
       run.Close();
@@ -384,6 +411,48 @@ namespace MyNamespace
       Assert.True(run.Enabled);
       RunTests.Press(f, Keys.Escape);
       Assert.True(f.IsDisposed);
+    }
+  }
+
+  /// <summary>
+  /// Runs Main itself; each command line ends in EXIT, so Main returns.
+  /// </summary>
+  public class CommandLineTests
+  {
+    static string Home(string name)
+    {
+      return Path.Combine(Common.homeDir, name);
+    }
+
+    static void Main(params string[] args)
+    {
+      typeof(StartupForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+        .Invoke(null, new object[] { args });
+    }
+
+    [Fact]
+    public void ArgumentsRunAsOneCommandAndExitEndsTheProgram()
+    {
+      new Global();
+      File.WriteAllText(Home("clear18.txt"), "command line text");
+      // FE= checks that its file opens; a failed check would drop the rest of the line.
+      File.WriteAllText(Home("clear18.enc"), "");
+      Main("IC", "FC=clear18.txt", "FE=clear18.enc", "EN", "EXIT");
+      Assert.Equal(17 + 18, new FileInfo(Home("clear18.enc")).Length);
+      Assert.Equal("IC FC=clear18.txt FE=clear18.enc EN EXIT", Common.comHL[1]);
+      Assert.False(Global.runFormUp);
+    }
+
+    [Fact]
+    public void ALoneCodeFileNameRunsThatFile()
+    {
+      new Global();
+      File.WriteAllText(Home("clear18.txt"), "command line text");
+      File.WriteAllText(Home("lone18.CFC"), "FC=clear18.txt\nFE=lone18.enc\nIC\nEN\nEXIT\n");
+      File.Delete(Home("lone18.enc"));
+      Main(Home("lone18.CFC"));
+      Assert.True(File.Exists(Home("lone18.enc")));
+      Assert.Equal("Run(\"" + Home("lone18.CFC") + "\")", Common.comHL[1]);
     }
   }
 
