@@ -333,12 +333,14 @@ namespace MyNamespace
 		}
 
 		/// <summary>
-		/// Closing the run window ends the program.
+		/// Closing the run window ends the program; an open log is closed first, so that all it
+		/// holds reaches the file.
 		/// </summary>
 		private void RunForm_Closed(object sender, System.EventArgs e)
 		{
 		if (Global.runFormUp)
 			{
+			if (MultiID.logg) Common.ToggleLogg();
 			Global.runFormUp = false;
 			startup.TotalQuit();
 			}

@@ -378,7 +378,10 @@ namespace MyNamespace
     [Fact]
     public void ClosingTheRunWindowEndsTheProgram()
     {
+      File.Delete(Home("close19.CFL"));
+      Type("FL=close19.CFL", "H", "WRITELN(\"kept in the log\")");
       run.Close();
+      Assert.Contains("kept in the log", File.ReadAllText(Home("close19.CFL")));
       Assert.False(Global.runFormUp);
       Assert.True(startup.IsDisposed);
     }
