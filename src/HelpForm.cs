@@ -11,8 +11,6 @@ namespace MyNamespace
 	{
 	private RichTextBox richTextHelp;
 
-	private System.ComponentModel.IContainer components = null;
-
 
 	public HelpForm()
 		{
@@ -26,18 +24,6 @@ namespace MyNamespace
 			{
 			richTextHelp.Text = e.Message;
 			}
-		}
-
-	protected override void Dispose( bool disposing )
-		{
-		if( disposing )
-			{
-			if ( components != null ) 
-				{
-				components.Dispose();
-				}
-			}
-		base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()

@@ -11,8 +11,6 @@ namespace MyNamespace
 	{
 	private ListBox listBoxHist;
 
-	private System.ComponentModel.IContainer components = null;
-
 
 	public HistoryForm()
 		{
@@ -21,18 +19,6 @@ namespace MyNamespace
 		for (int i = 1; i <= Common.cComs; i++)
 			listBoxHist.Items.Add(Common.comPF[i] + i + ": " + Common.comHL[i]);
 		Common.historyUp = true;
-		}
-
-	protected override void Dispose( bool disposing )
-		{
-		if( disposing )
-			{
-			if ( components != null ) 
-				{
-				components.Dispose();
-				}
-			}
-		base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()

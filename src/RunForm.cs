@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using System.ComponentModel;
 
 namespace MyNamespace
 {
@@ -13,7 +12,6 @@ namespace MyNamespace
 	private Button buttonHistory;
 	private Button buttonConfig;
 
-	private System.ComponentModel.IContainer components = null;
 	private StartupForm startup;
 	private ConfigForm configForm;
 	private HistoryForm histForm;
@@ -26,18 +24,6 @@ namespace MyNamespace
 		{
 		InitializeComponent();
 		Text = Global.title + " - Run";
-		}
-
-	protected override void Dispose( bool disposing )
-		{
-		if( disposing )
-			{
-			if ( components != null ) 
-				{
-				components.Dispose();
-				}
-			}
-		base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()
