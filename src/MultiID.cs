@@ -58,7 +58,7 @@ namespace MyNamespace
 
         public static void WriteLn(RichTextBox outB)
         {
-            Write(outB, null, MultiID.nL);
+            WriteLn(outB, null);
         }
 
         public static void WriteLn(RichTextBox outB, StreamWriter outF)
