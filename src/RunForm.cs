@@ -306,14 +306,15 @@ namespace MyNamespace
 		}
 
 		/// <summary>
-		/// Config closes the window instead when it is already up.
+		/// Config closes the window instead when it is already up. The run window owns it, so it
+		/// stays above the run window when a button's FocusBothUs activates that.
 		/// </summary>
 		private void buttonConfig_Click(object sender, System.EventArgs e)
 		{
 		if (!Common.configUp)
 			{
 			configForm = new ConfigForm();
-			configForm.Show();
+			configForm.Show(this);
 			}
 		configForm.Config();
 		}
