@@ -359,7 +359,7 @@ namespace MyNamespace
         DelNPBls(ref st, 4);
 
       lb = GetField(ref st);
-      if (goLine) st = prSt;
+      if (goLine) { st = prSt; noChange = false; }
       LookLabel(ref st, lb, out findLabel);
       if (findLabel) return true;
       // Typed input has no file to search, so only the current line is checked.

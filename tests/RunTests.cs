@@ -98,6 +98,9 @@ namespace MyNamespace
       Assert.Contains("\nechoed\n", o);
       Assert.DoesNotContain("hidden", o);
       Assert.Contains("\ncontinued\n", o);
+      File.WriteAllText(Home("up.CFC"), "ab: WRITELN(\"ab\") GOTO go\ngo: GOUPTO cd cd: WRITELN(\"cd\")\n");
+      Type("RUN(\"up.CFC\")");
+      Assert.Contains("\ncd\n", Out);
     }
 
     [Fact]
