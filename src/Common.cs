@@ -52,7 +52,8 @@ namespace MyNamespace
 
     /// <summary>
     /// With inCF set, lines are read from the file until end of file or abort; with inCF null, only
-    /// st runs, once. The nest level is raised on entry and lowered on exit.
+    /// st runs, once. A file run raises the nest level on entry and lowers it on exit; typed input
+    /// runs at level 0 and leaves it there.
     /// </summary>
     private static void RunCalc(StreamReader inCF, string st)
     // Process input string or file
@@ -179,7 +180,7 @@ namespace MyNamespace
       }
       while (!endCF && !MultiID.muAbort);
 
-      nested--;
+      if (fileB) nested--;
     }
 
     public static void SingleSpace()

@@ -329,6 +329,8 @@ namespace MyNamespace
     {
       byte[] clear = System.Text.Encoding.ASCII.GetBytes("config window text");
       File.WriteAllBytes(Home("clear17.txt"), clear);
+      File.WriteAllText(Home("ex17.CFC"), "WRITELN(\"from ex17\")\n");
+      Type("FX=ex17.CFC");
       Click(run, "buttonConfig");
       Form config = Window<ConfigForm>();
       Enter(config, "textBoxKeyIn", "buttonKeyIn", "window key");
@@ -341,6 +343,8 @@ namespace MyNamespace
       Click(config, "buttonDecode");
       Assert.Equal(clear.Length + 18, new FileInfo(Home("clear17.enc")).Length);
       Assert.Equal(clear, File.ReadAllBytes(Home("back17.txt")));
+      Click(config, "buttonExecute");
+      Assert.Contains("Command1: WRITELN(\"from ex17\")", Out);
       Click(config, "buttonDiagOn");
       Assert.Equal("Time", config.Controls["buttonDiagOn"].Text);
       Click(run, "buttonConfig");
