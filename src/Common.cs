@@ -209,7 +209,7 @@ namespace MyNamespace
           MultiID.WriteLn(outB); // New lines if missing
         // The first newline may have just been added, so the text is read again here instead of
         // reusing txtLen.
-        if (outB.Text.Substring(outB.Text.Length - 2) != "\n\n")
+        if (!outB.Text.EndsWith("\n\n"))
           MultiID.WriteLn(outB);
       }
     }
