@@ -945,12 +945,12 @@ namespace MyNamespace
           if (cComs != 1) MultiID.Write("s");
           MultiID.WriteLn(" written to History file");
         }
-        System.IO.Directory.SetCurrentDirectory(dir);
       }
       catch (Exception e)
       { ReportError("SaveHist", e.Message); }
       finally
       {
+        System.IO.Directory.SetCurrentDirectory(dir);
         if (histW != null)
         { histW.Close();
           RunForm.FocusBothUs();
