@@ -553,7 +553,7 @@ namespace MyNamespace
         return;
       }
 
-      keyIn = rF.ReadLine().Trim();
+      keyIn = (rF.ReadLine() ?? "").Trim();
 
       rF.Close();
       MultiID.WriteLn("Key = " + keyIn);
