@@ -135,7 +135,7 @@ namespace MyNamespace
             if (outB != null) {
                 outB.AppendText(st);
                 // Software for Global.runTextOut only
-                if (st[st.Length - 1] == '\n') {
+                if (outB == Global.runTextOut && st[st.Length - 1] == '\n') {
                     Global.runTextOut.Select(Global.runTextOut.Text.Length, 0);
                     Global.runTextOut.Focus();
                 }
