@@ -124,7 +124,7 @@ namespace MyNamespace
          System.IO.StreamWriter sWOpen;
          string su;
          string currDir =
-            System.Environment.CurrentDirectory.ToString();
+            System.Environment.CurrentDirectory;
 
          // The configuration is always written in homeDir. The previous directory is written out
          // below as ChDir, so reading the config returns to it.
@@ -543,8 +543,8 @@ namespace MyNamespace
          }
          else
          {
-            param = Common.GetField(ref st);
-            param = Common.@field;
+            Common.GetField(ref st);
+            param = Common.field;
             Common.DelNPBls(ref st, param.Length);
             if(param == "")
             {

@@ -431,7 +431,7 @@ namespace MyNamespace
       string stEx1;
       string currDir = "", homDir = "";
 
-      currDir = System.Environment.CurrentDirectory.ToString();
+      currDir = System.Environment.CurrentDirectory;
       if (!quiet) DoubleSpace();
 
       dir = currDir;
@@ -488,7 +488,7 @@ namespace MyNamespace
       }
 
       catch (Exception e)
-      { stEx = e.Message.ToString();
+      { stEx = e.Message;
         return false;
       }
     }
@@ -591,7 +591,7 @@ namespace MyNamespace
       try
       {
         if (!quiet) DoubleSpace();
-        cur = System.Environment.CurrentDirectory.ToString();
+        cur = System.Environment.CurrentDirectory;
         if (dir == cur) dir = "";
         if (dir != "") System.IO.Directory.SetCurrentDirectory(dir);
       }
@@ -601,10 +601,10 @@ namespace MyNamespace
       finally
       { if (!quiet)
         {
-          if (System.Environment.CurrentDirectory.ToString() != cur)
-            MultiID.WriteTLn("Directory changed to \"" + System.Environment.CurrentDirectory.ToString() + "\"");
+          if (System.Environment.CurrentDirectory != cur)
+            MultiID.WriteTLn("Directory changed to \"" + System.Environment.CurrentDirectory + "\"");
           else 
-            MultiID.WriteTLn("Directory not changed \"" + System.Environment.CurrentDirectory.ToString() + "\"");
+            MultiID.WriteTLn("Directory not changed \"" + System.Environment.CurrentDirectory + "\"");
           MultiID.WriteTLn("Home directory is \"" + homeDir + "\"");
         }
       }
@@ -896,7 +896,7 @@ namespace MyNamespace
       StreamWriter histW = null;
 
       DoubleSpace();
-      string dir = System.Environment.CurrentDirectory.ToString();
+      string dir = System.Environment.CurrentDirectory;
       // The history file and its backup always live in the home directory.
       System.IO.Directory.SetCurrentDirectory(homeDir);
       DateTimePicker dt1 = new DateTimePicker();

@@ -843,7 +843,7 @@ namespace MyNamespace {
 		/// relative names in the text boxes depend on.
 		/// </summary>
 		private void buttonSelectFile_Click(object sender, System.EventArgs e) {
-			string directory	=	System.Environment.CurrentDirectory.ToString();
+			string directory	=	System.Environment.CurrentDirectory;
 			openFileDialogConfig.Reset();
 			openFileDialogConfig.InitialDirectory	=	directory;
 			openFileDialogConfig.Filter 			=	"CrypF files (*.CF?)|*.CF?|txt files (*.txt)|*.txt|All files(*.*)|*.*";
@@ -851,7 +851,7 @@ namespace MyNamespace {
 			openFileDialogConfig.RestoreDirectory 	=	false;
 			openFileDialogConfig.Title			=	Global.title + " - Select a file";
 			if (openFileDialogConfig.ShowDialog() == DialogResult.OK) {
-				directory=openFileDialogConfig.FileName.ToString();
+				directory=openFileDialogConfig.FileName;
 				// Splits the full path at the last path separator into folder and file name.
 				int slashSlot=directory.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				Common.selectPath=directory.Substring(0,slashSlot);
@@ -983,7 +983,7 @@ namespace MyNamespace {
 			string h;
 			ushort v;
 			for ( int c = 0; c < 9; c++ ) {
-				v = Convert.ToUInt16(Cryp.cryCon[c]);
+				v = Cryp.cryCon[c];
 				// q is the high byte and b the low byte. The value is a ushort, so both parts stay
 				// in 0..255 and never need more than two hex digits.
 				q = Math.DivRem(v, 256, out b);
@@ -1145,7 +1145,7 @@ namespace MyNamespace {
 		private void timerConfig_Tick() {
 
 			labelSelectedFile.Text	=	"Selected file: "	+	Common.selectFile;
-			labelFilePath.Text		= 	"File path: "		+	System.Environment.CurrentDirectory.ToString();
+			labelFilePath.Text		= 	"File path: "		+	System.Environment.CurrentDirectory;
 			DisplayDiagOn();
 			DisplayLog();
 			DisplayLogName();

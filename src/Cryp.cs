@@ -174,7 +174,7 @@ namespace MyNamespace
       }
 
       // move continuation to output header
-      string path = Environment.CurrentDirectory.ToString();
+      string path = Environment.CurrentDirectory;
 
       Directory.SetCurrentDirectory(Common.homeDir);
 
@@ -224,7 +224,7 @@ namespace MyNamespace
       int i;
 
       // make current directory home
-      string cd = Environment.CurrentDirectory.ToString();
+      string cd = Environment.CurrentDirectory;
 
       if(cd != Common.homeDir) {
         Directory.SetCurrentDirectory(Common.homeDir);
@@ -387,7 +387,7 @@ namespace MyNamespace
     // at the end, update the key pool and current reversers
     public static void Term() {
       // point to the home directory
-      string path = Environment.CurrentDirectory.ToString();
+      string path = Environment.CurrentDirectory;
 
       Directory.SetCurrentDirectory(Common.homeDir);
 
@@ -504,7 +504,7 @@ namespace MyNamespace
 
     public static void InitC() {
       // point to the home directory
-      string path = Environment.CurrentDirectory.ToString();
+      string path = Environment.CurrentDirectory;
 
       Directory.SetCurrentDirectory(Common.homeDir);
       FileStream cFS = null;
@@ -768,7 +768,7 @@ namespace MyNamespace
       MultiID.WriteLn(" Home Dir: \""
                       +  Common.homeDir + '"');
       MultiID.WriteLn("File path: \""
-                      + Environment.CurrentDirectory.ToString() + '"');
+                      + Environment.CurrentDirectory + '"');
       MultiID.WriteLn("");
       MultiID.WriteLn(" File1 = " + QuoteFN(file1));
       MultiID.WriteLn(" File2 = " + QuoteFN(file2));
@@ -796,7 +796,7 @@ namespace MyNamespace
       string stEx1, stEx2 = "";
 
       // current work directory
-      string cd = Environment.CurrentDirectory.ToString();
+      string cd = Environment.CurrentDirectory;
 
       // initialize
       inF = null;
@@ -861,7 +861,7 @@ namespace MyNamespace
         return true;
       }
       catch(Exception e1) { // cannot test e1.Message == -> internationalize
-        stEx = e1.Message.ToString();
+        stEx = e1.Message;
         return false;
       }
     }

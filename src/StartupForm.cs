@@ -293,9 +293,9 @@ namespace MyNamespace
 		private void SetFonts()
 		{
 		if (bMaxCommands)
-			textBoxMaxCommands.Font = new Font("Microsoft Sans Serif", (float)8.25, FontStyle.Bold);
+			textBoxMaxCommands.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
 		else
-			textBoxMaxCommands.Font = new Font("Microsoft Sans Serif", (float)8.25, FontStyle.Regular);
+			textBoxMaxCommands.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
 		buttonRun.Enabled = bMaxCommands;
 		}
 
