@@ -20,7 +20,7 @@ namespace MyNamespace
          // quiet stays true while everything is set up, and is false only while AutoExec.CFC runs.
          // It is then set back to true.
          Common.quiet = true;
-         MultiID m = new MultiID();
+         new MultiID();
          Common.delim = ";=/:()@\"";
          MultiID.debug = false;
          MultiID.diagOn = false;
@@ -32,8 +32,7 @@ namespace MyNamespace
          nL = Environment.NewLine;
          cFCIn = "";
          cFLOut = "";
-         Common c = new Common();
-         Cryp cNew = new Cryp();
+         new Cryp();
          Common.running = true;
          Common.quiet = false;
          CalReadCode("AutoExec.CFC");

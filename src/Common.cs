@@ -45,9 +45,7 @@ namespace MyNamespace
     /// </summary>
     public static void RunCalc(string st)
     {
-      StreamReader inCF = null;
-
-      RunCalc(inCF, st);
+      RunCalc(null, st);
     }
 
     /// <summary>
@@ -1154,15 +1152,14 @@ namespace MyNamespace
     public static bool RunFile(string fName)
     {
       StreamReader cF;
-      string stx, dir;
+      string dir;
 
       if (fName.Length == 0) return false;
       if (!OpenRead(out cF, fName, out dir)) return false;
       if (!quiet)
         MultiID.WriteLn("Running code file \"" + fName + "\"");
       Global.objRunForm.AddToTitle(" \"" + fName + "\"");
-      stx = "";
-      RunCalc(cF, stx);
+      RunCalc(cF, "");
       cF.Close();
       noChange = false;
       if (!quiet)
