@@ -103,10 +103,6 @@ namespace MyNamespace
             MultiID.TimeIt("Start of execution, Memory in use = " + before);
           }
 
-        // Only the first 8 characters are taken here, and this value is overwritten before it is
-        // read again.
-        sym2 = st.Substring(0, System.Math.Min(8, st.Length));
-        sym2 = sym2.ToUpper();
         // prSt keeps the whole trimmed line, with its newlines, so GOUPTO can scan it again from
         // the start.
         prSt = st.Trim(new char[] { ' ' });
@@ -670,17 +666,7 @@ namespace MyNamespace
 
     public static void DelTabs(ref string st)
     {
-      int iPos;
-
       st = st.Replace("\t", " ");
-      iPos = -1;
-      // This loop finds nothing, because Replace above has already turned every tab into a blank.
-      do
-      { iPos = st.IndexOf('\t', iPos + 1);
-        if (iPos >= 0)
-          ReplaceAt(ref st, iPos, ' ');
-      }
-      while (iPos >= 0);
       st = st.Trim();
       noChange = false;
     }
@@ -860,8 +846,6 @@ namespace MyNamespace
             // move to the end, and the oldest entries drop off when it is full.
             AddCom(st2, str);
             cel++;
-            nextLine = "";
-            st2 = "";
             nextLine = histR.ReadLine();
           }
         }
@@ -959,7 +943,7 @@ namespace MyNamespace
     public static void FixFName(ref string fName)
     // Remove quotes from fName, and trim down to exclude dot or name in fName
     {
-      int i, j;
+      int i;
 
       if (fName == null) fName = "";
       if ((fName != "") && (fName[0] == '"'))
@@ -973,8 +957,6 @@ namespace MyNamespace
 
       if (fName == "") return;
 
-      j = fName.IndexOf("\\");
-      i = fName.IndexOf('.', j + 1);
       i = fName.IndexOf(":.");
       if (i < 0) i = fName.IndexOf("\\.");
       if (i >= 0) fName = fName.Substring(0, i);

@@ -1083,7 +1083,6 @@ namespace MyNamespace {
 			// the current priority.
 			if ( Global.IsInt32(tPri) ) {
 				buttonPri.Enabled = true;
-				Convert.ToInt32(tPri);
 			}
 			else buttonPri.Enabled = false;
 

@@ -980,8 +980,6 @@ namespace MyNamespace
       int i;
       byte b;
 
-      nr = 0;
-
       try {
         for(i = 0; i < n; i++) {
           b = bR.ReadByte();

@@ -202,8 +202,6 @@ namespace MyNamespace
 
 			} // for new command line
 
-		st = "";
-
 		// With no arguments the command stays empty and nothing runs at once; otherwise the
 		// command runs before the form is shown.
 		Global.parmsDone = Global.command == "";
