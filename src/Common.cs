@@ -423,7 +423,7 @@ namespace MyNamespace
     // opens file in dir subdir, leaves current dir unchanged
     {
       string stEx1;
-      string currDir = "", homDir = "";
+      string currDir = "", stEx2 = "";
 
       currDir = System.Environment.CurrentDirectory;
       if (!quiet) DoubleSpace();
@@ -446,7 +446,7 @@ namespace MyNamespace
         // OpenReadFile takes a relative name, so the home directory is made current for the second
         // try.
         System.IO.Directory.SetCurrentDirectory(homeDir);
-        if (OpenReadFile(out inF, fName, out homDir))
+        if (OpenReadFile(out inF, fName, out stEx2))
         {
           if (!quiet)
           {
@@ -465,7 +465,7 @@ namespace MyNamespace
       if (currDir != homeDir)
       {
         MultiID.WriteTLn("Not in home directory " + homeDir);
-        ReportError("OpenRead", homDir);
+        ReportError("OpenRead", stEx2);
       }
       return false;
     }

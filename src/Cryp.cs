@@ -725,27 +725,27 @@ namespace MyNamespace
     }
 
     public static void Save() {
-      StreamWriter header = null;
+      StreamWriter outF = null;
 
       // make back-up file Save.CFC
-      if(!OpenWriteSt(out header, "Save.CFC")) {
+      if(!OpenWriteSt(out outF, "Save.CFC")) {
         return;
       }
 
       // save current file names in file
-      if(!WriteFSt(header, "File1 = " + QuoteFN(file1) + nL)) {
-        header.Close();
+      if(!WriteFSt(outF, "File1 = " + QuoteFN(file1) + nL)) {
+        outF.Close();
         return;
       }
-      WriteFSt(header, "File2 = " + QuoteFN(file2) + nL);
-      WriteFSt(header, "FileC = " + QuoteFN(fileC) + nL);
-      WriteFSt(header, "FileD = " + QuoteFN(fileD) + nL);
-      WriteFSt(header, "FileE = " + QuoteFN(fileE) + nL);
-      WriteFSt(header, "FileK = " + QuoteFN(fileK) + nL);
-      WriteFSt(header, "FileX = " + QuoteFN(fileX) + nL);
-      WriteFSt(header, "Key = " + keyIn + nL);
+      WriteFSt(outF, "File2 = " + QuoteFN(file2) + nL);
+      WriteFSt(outF, "FileC = " + QuoteFN(fileC) + nL);
+      WriteFSt(outF, "FileD = " + QuoteFN(fileD) + nL);
+      WriteFSt(outF, "FileE = " + QuoteFN(fileE) + nL);
+      WriteFSt(outF, "FileK = " + QuoteFN(fileK) + nL);
+      WriteFSt(outF, "FileX = " + QuoteFN(fileX) + nL);
+      WriteFSt(outF, "Key = " + keyIn + nL);
 
-      header.Close();
+      outF.Close();
 
       MultiID.WriteLn("Save file \"Save.CFC\" updated" + nL);
     }

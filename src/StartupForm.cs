@@ -171,7 +171,7 @@ namespace MyNamespace
 		this.Name = "StartupForm";
 		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 		this.Text = "<App.Title> - Startup";
-		this.Closing += new System.ComponentModel.CancelEventHandler(this.memberFormClosing);
+		this.Closing += new System.ComponentModel.CancelEventHandler(this.StartupForm_Closing);
 		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.buttonRun_KeyDown);
 		this.ResumeLayout(false);
 		this.PerformLayout();
@@ -328,7 +328,7 @@ namespace MyNamespace
 			timerStartup.Enabled = false;
 		}
 
-		private void memberFormClosing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void StartupForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 		Dispose(true);
 		}
