@@ -11,7 +11,7 @@ namespace MyNamespace
     public static string[] comHL;            // Command history List
     public static string[] comPF;            // Command time Prefix list
     public static int mComs;                 // Max commands allowed, as per user
-    public static int cComs;                 // Amound of Commands entered in history
+    public static int cComs;                 // Amount of Commands entered in history
     public static int iComs;                 // Pointer to commands in history, reset by accessmode
     public static bool aboutUp;              // True while about dialog box is displayed
     public static string comI;               // Command lines Initiator for history

@@ -360,7 +360,7 @@ namespace MyNamespace
       // do pool twist of initial reverser mix
       rR = Rc9();
 
-      // du data file en/de_code loop
+      // do data file en/de_code loop
       int nr = -1;
 
       while(ReadFBr(inF, bR, buf, BUFSIZE, out nr) && nr != 0) {
