@@ -600,10 +600,7 @@ namespace MyNamespace
       for(i = 0; i < n; i++) {
         b = (char)(key24[j] + st[i]);
         SetSt(ref key24, j, b);
-
-        int r;
-        Math.DivRem(j + 1, MAXKEY, out r);
-        j = r;
+        Math.DivRem(j + 1, MAXKEY, out j);
       }
 
       // empty key positions become spaces
