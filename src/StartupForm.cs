@@ -65,6 +65,13 @@ namespace MyNamespace
 		{
 		if( disposing )
 			{
+			// Disposing this form ends the program: a log still open after Q is closed, so that
+			// all it holds reaches the file (the run window's boxes that ToggleLogg writes to are gone).
+			if (MultiID.logg)
+				{
+				MultiID.outL.Close();
+				MultiID.logg = false;
+				}
 			if ( components != null ) 
 				{
 				components.Dispose();

@@ -232,6 +232,9 @@ namespace MyNamespace
       Assert.DoesNotContain("logged line", File.ReadAllText(Home("log12.CFL")));
       Type("LF");
       Assert.False(MultiID.logg);
+      Type("FL=log12.CFL", "H", "WRITELN(\"logged before Q\")", "Q");
+      ((Button)startup.Controls["buttonExit"]).PerformClick();
+      Assert.Contains("logged before Q", File.ReadAllText(Home("log12.CFL")));
     }
 
     [Fact]
